@@ -137,6 +137,7 @@ public class BanditBoat : MonoBehaviour
 			}
 		};
 
+		AudioEvent();
 	}
 
 	/// <summary>

@@ -121,6 +121,7 @@ public class BanditCar : MonoBehaviour
 			}
 		};
 
+		AudioEvent();
 	}
 
 	IEnumerator CarBeHit()

@@ -144,6 +144,7 @@ public class BanditSkiCar : MonoBehaviour {
 				isSnow = false;
 			}
 		};
+		AudioEvent();
 	}
 
 	private IEnumerator CarBeHit()

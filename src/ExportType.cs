@@ -1,0 +1,13 @@
+/// <summary>
+/// The store a build is made for.
+/// </summary>
+public enum ExportType
+{
+    ApplePay,
+    GoogleFree,
+    GooglePaid,
+    AmazonFree,
+    AmazonPaid,
+    HuaWeiFree,
+    HuaWeiPaid
+}

@@ -1,0 +1,5 @@
+public enum FlotsamType
+{
+    Ring,
+    Wood
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How a scene load looks.
+/// </summary>
+public enum LoadType
+{
+    LoadingCacheStreamFadeAsync,
+    StreamFadeAsync
+}
