@@ -67,7 +67,7 @@ public static class Player
             Host.Enter(lv.Inductor, lv.Police);
             Engine.Run(0.5f);
             Host.Enter(lv.Body, lv.Police);
-            Engine.Run(i < 3 ? 6.5f : 2);
+            Engine.Run(i < 3 ? 6.5f : 3);
         }
         Host.Hide(view);
 
