@@ -115,7 +115,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Empties the world, DontDestroyOnLoad objects too, and starts time again.
+        /// Empties the world, DontDestroyOnLoad objects too, starts time again and puts the phone's
+        /// settings back.
         /// </summary>
         public static void Reset()
         {
@@ -128,6 +129,9 @@ namespace UnityEngine
             Time.timeScale = 1;
             Time.deltaTime = 0;
             PlayerPrefs.DeleteAll();
+            Application.systemLanguage = SystemLanguage.English;
+            Screen.width = 1920;
+            Screen.height = 1080;
             Log.Clear();
         }
 
