@@ -185,11 +185,6 @@ public class BanditSkiCar : MonoBehaviour {
 			// Speed goes 15 for 0.4 s, 4 for 0.2 s, then 12 for 0.4 s, and the flee ramp follows.
 			// FixedUpdate only applies it while isMove is true.
 			driveSpeed = 15;
-			// Stops the visibility handlers from restarting or stopping the engine loop after the
-			// crash.
-			isBreak = true;
-			App.MgrAudio.Play("npc_snowmobile_engine_stop",false,1,1);
-			App.MgrAudio.Stop("npc_snowmobile_engine_high_speed");
 			yield return new WaitForSeconds(0.4f);
 			driveSpeed = 4;
 			yield return new WaitForSeconds(0.2f);
@@ -205,6 +200,11 @@ public class BanditSkiCar : MonoBehaviour {
 			driveSpeed = 15;
 			glassParticle.Play();
 			glass.SetActive(false);
+			// Stops the visibility handlers from restarting or stopping the engine loop after the
+			// crash.
+			isBreak = true;
+			App.MgrAudio.Play("npc_snowmobile_engine_stop",false,1,1);
+			App.MgrAudio.Stop("npc_snowmobile_engine_high_speed");
 			yield return new WaitForSeconds(0.4f);
 			driveSpeed = 4;
 			yield return new WaitForSeconds(0.2f);
