@@ -71,10 +71,7 @@ namespace UnityEngine
         public float radius = 0.5f;
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-    }
+    public class BoxCollider2D : Collider2D { }
 
     public class HingeJoint2D : Behaviour { }
 

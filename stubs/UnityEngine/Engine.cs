@@ -95,8 +95,7 @@ namespace UnityEngine
             foreach (Coroutine co in s_Coroutines.ToArray())
             {
                 if (co.m_Done) continue;
-                if (co.m_WaitFor != null ? co.m_WaitFor.m_Done : Time.frameCount >= co.m_ResumeFrame && s_Time + 1e-6 >= co.m_ResumeTime)
-                    Advance(co);
+                if (Time.frameCount >= co.m_ResumeFrame && s_Time + 1e-6 >= co.m_ResumeTime) Advance(co);
             }
             s_Coroutines.RemoveAll(co => co.m_Done);
 
@@ -181,51 +180,35 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Runs the routine to its next yield: null waits a frame, WaitForSeconds its scaled time.
+        /// The routine ends when its owner is destroyed or deactivated.
+        /// </summary>
         internal static void Advance(Coroutine co)
         {
-            while (true)
+            if (!co.m_Owner || !co.m_Owner.gameObject.activeInHierarchy)
             {
-                if (!co.m_Owner || !co.m_Owner.gameObject.activeInHierarchy)
-                {
-                    co.m_Done = true;
-                    return;
-                }
-                IEnumerator top = co.m_Stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch
-                {
-                    co.m_Done = true;
-                    throw;
-                }
-                if (!more)
-                {
-                    co.m_Stack.Pop();
-                    if (co.m_Stack.Count == 0)
-                    {
-                        co.m_Done = true;
-                        return;
-                    }
-                    continue;
-                }
-                object current = top.Current;
-                co.m_WaitFor = null;
-                co.m_ResumeFrame = Time.frameCount + 1;
-                co.m_ResumeTime = 0;
-                if (current is WaitForSeconds)
-                    co.m_ResumeTime = s_Time + ((WaitForSeconds)current).m_Seconds;
-                else if (current is Coroutine)
-                    co.m_WaitFor = (Coroutine)current;
-                else if (current is IEnumerator)
-                {
-                    co.m_Stack.Push((IEnumerator)current);
-                    continue;
-                }
+                co.m_Done = true;
                 return;
             }
+            bool more;
+            try
+            {
+                more = co.m_Routine.MoveNext();
+            }
+            catch
+            {
+                co.m_Done = true;
+                throw;
+            }
+            if (!more)
+            {
+                co.m_Done = true;
+                return;
+            }
+            WaitForSeconds wait = co.m_Routine.Current as WaitForSeconds;
+            co.m_ResumeFrame = Time.frameCount + 1;
+            co.m_ResumeTime = wait == null ? 0 : s_Time + wait.m_Seconds;
         }
 
         /// <summary>

@@ -49,11 +49,6 @@ namespace UnityEngine
             return Clone(original, null, null, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return Clone(original, null, null, parent);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Clone(original, position, rotation, null);
@@ -167,8 +162,6 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public class GameObject : Object
     {
         internal readonly List<Component> m_Components = new List<Component>();
@@ -260,17 +253,12 @@ namespace UnityEngine
         /// <summary>
         /// Calls the named method, private ones too, on every MonoBehaviour of this object.
         /// </summary>
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             foreach (Component c in m_Components.ToArray())
             {
                 if (c is MonoBehaviour && !c.m_Destroyed) Engine.Call(c, methodName, value);
             }
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
         }
 
         public static GameObject Find(string name)
@@ -326,17 +314,14 @@ namespace UnityEngine
                 if (m_Awoken && gameObject.activeInHierarchy && this is MonoBehaviour) Engine.Call(this, value ? "OnEnable" : "OnDisable", null);
             }
         }
-
-        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
     }
 
     public class Coroutine
     {
         internal MonoBehaviour m_Owner;
-        internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+        internal IEnumerator m_Routine;
         internal int m_ResumeFrame;
         internal double m_ResumeTime;
-        internal Coroutine m_WaitFor;
         internal bool m_Done;
     }
 
@@ -354,24 +339,10 @@ namespace UnityEngine
         /// </summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Coroutine co = new Coroutine { m_Owner = this };
-            co.m_Stack.Push(routine);
+            Coroutine co = new Coroutine { m_Owner = this, m_Routine = routine };
             Engine.s_Coroutines.Add(co);
             Engine.Advance(co);
             return co;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.m_Done = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine co in Engine.s_Coroutines)
-            {
-                if (co.m_Owner == this) co.m_Done = true;
-            }
         }
 
         public void Invoke(string methodName, float time)

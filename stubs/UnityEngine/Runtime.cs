@@ -14,7 +14,6 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
         public static float time { get { return (float)Engine.s_Time; } }
         public static float fixedTime { get { return (float)Engine.s_FixedTime; } }
-        public static float realtimeSinceStartup { get { return (float)Engine.s_RealTime; } }
     }
 
     /// <summary>
@@ -77,11 +76,7 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { object v; return s_Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
         public static void SetInt(string key, int value) { s_Values[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { object v; return s_Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-        public static void SetString(string key, string value) { s_Values[key] = value; }
-        public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
         public static void DeleteAll() { s_Values.Clear(); }
-        public static void Save() { }
     }
 
     /// <summary>
