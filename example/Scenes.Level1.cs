@@ -7,11 +7,7 @@ public static partial class Scenes
     static void Level1()
     {
         var lv = Current = new Level();
-        var car = Vehicle<PoliceCar>(lv, 0, 400);
-        car.wheelBody = lv.Police.GetComponent<Rigidbody2D>();
-        car.carCOM = lv.Police.transform.Find("COM");
-        car.frontWheel = Obj("FrontWheel", lv.Police, 1, -0.5f);
-        car.backWheel = Obj("BackWheel", lv.Police, -1, -0.5f);
+        MakePoliceCar(lv);
 
         var manage = Obj("SceneManage").AddComponent<FirstSceneManage>();
         manage.bankAnim = Skeleton("Bank", null, 5, 3);
@@ -89,6 +85,18 @@ public static partial class Scenes
         clouds.clouds = Many(3, i => Sprite("Cloud" + i, clouds.gameObject, -20 + i * 20, 0).transform);
 
         Trigger("ShakeTrigger", null, 220, 0);
+    }
+
+    /// <summary>
+    /// The police car of levels 1 and 2; with no joints here its wheels drive through its own body.
+    /// </summary>
+    static void MakePoliceCar(Level lv)
+    {
+        var car = Vehicle<PoliceCar>(lv, 0, 400);
+        car.wheelBody = lv.Police.GetComponent<Rigidbody2D>();
+        car.carCOM = lv.Police.transform.Find("COM");
+        car.frontWheel = Obj("FrontWheel", lv.Police, 1, -0.5f);
+        car.backWheel = Obj("BackWheel", lv.Police, -1, -0.5f);
     }
 
     /// <summary>

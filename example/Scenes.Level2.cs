@@ -7,11 +7,7 @@ public static partial class Scenes
     static void Level2()
     {
         var lv = Current = new Level();
-        var car = Vehicle<PoliceCar>(lv, 0, 400);
-        car.wheelBody = lv.Police.GetComponent<Rigidbody2D>();
-        car.carCOM = lv.Police.transform.Find("COM");
-        car.frontWheel = Obj("FrontWheel", lv.Police, 1, -0.5f);
-        car.backWheel = Obj("BackWheel", lv.Police, -1, -0.5f);
+        MakePoliceCar(lv);
 
         var manage = Obj("SceneManage").AddComponent<SecondSceneManage>();
         manage.prisonAnim = Skeleton("Prison", null, 5, 3);
