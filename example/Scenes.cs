@@ -233,7 +233,7 @@ public static partial class Scenes
     {
         Camera(0, 0);
         var select = Obj("Select").AddComponent<SelectManage>();
-        select.m_Cars = Many(5, i => Sprite("Car" + (i + 1), null, -8 + i * 4, 0).AddComponent<SpriteRenderer>());
+        select.m_Cars = Many(5, i => Sprite("Car" + (i + 1), null, -8 + i * 4, 0).GetComponent<SpriteRenderer>());
         select.m_Buttons = Many(5, i => Solid("Button" + (i + 1), null, -8 + i * 4, -2));
         select.m_Locks = Many(3, i => Sprite("Lock" + (i + 2), null, -4 + i * 4, 1, false));
     }

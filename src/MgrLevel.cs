@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Scene loads. The load type only says how the load looks; with no art here, both just load.
+/// Scene loads, after an optional delay. The load type says how the change looks, not what loads.
 /// </summary>
 public class MgrLevel : MonoBehaviour
 {

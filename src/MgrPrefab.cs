@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Builds the views the project opens itself, in their plainest working form: the child objects
-/// and components their fields use, tappable ones with a collider.
+/// Builds the views the game opens itself, the adult gate and the purchase screen: the child
+/// objects and components their fields use, tappable ones with a collider.
 /// </summary>
 public class MgrPrefab : MonoBehaviour
 {

@@ -84,7 +84,6 @@ namespace UnityEngine
 
         public Collider2D collider { get; private set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public class Renderer : Component

@@ -39,7 +39,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: pending Awake/OnEnable and Start, FixedUpdate and the rigidbodies (not while
+        /// One frame: pending Awake and Start, FixedUpdate and the rigidbodies (not while
         /// time is frozen), Update, Invokes, coroutines, then the Destroys that are due.
         /// </summary>
         public static void Step()
@@ -54,7 +54,6 @@ namespace UnityEngine
                 if (mb.m_Awoken || !mb.gameObject.activeInHierarchy) continue;
                 mb.m_Awoken = true;
                 Call(mb, "Awake", null);
-                if (mb.enabled) Call(mb, "OnEnable", null);
             }
             foreach (MonoBehaviour mb in Behaviours(true))
             {
@@ -212,16 +211,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Called when an object becomes active or inactive in the hierarchy: OnEnable/OnDisable for
-        /// behaviours already awake, and coroutines stop on deactivation.
+        /// Called when an object becomes active or inactive in the hierarchy: coroutines stop on
+        /// deactivation.
         /// </summary>
         internal static void NotifyActive(GameObject go, bool active)
         {
-            foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
-            {
-                if (!mb.m_Awoken || !mb.enabled || mb.gameObject.activeInHierarchy != active) continue;
-                Call(mb, active ? "OnEnable" : "OnDisable", null);
-            }
             if (!active)
             {
                 foreach (Coroutine co in s_Coroutines)

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float fixedDeltaTime = Engine.FrameTime;
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float time { get { return (float)Engine.s_Time; } }
         public static float fixedTime { get { return (float)Engine.s_FixedTime; } }
     }
 
