@@ -31,16 +31,18 @@ public static class Host
 
     /// <summary>
     /// A finger put down on empty screen at a point (steering); NGUI then reports the camera as
-    /// the object under the finger.
+    /// the object under the finger, and Unity reports the first touch as the mouse.
     /// </summary>
     public static void Touch(Vector2 screenPos)
     {
         UICamera.currentObject = Camera.main.gameObject;
+        Input.mousePosition = screenPos;
         FingerGestures.Press(screenPos);
     }
 
     public static void Lift(Vector2 screenPos)
     {
+        Input.mousePosition = screenPos;
         FingerGestures.Lift(screenPos);
     }
 

@@ -27,7 +27,7 @@ public class DragRopeWithMouse : MonoBehaviour
 		if(rope)
 		{
 			// Needs a camera tagged MainCamera. The Vector2 conversion drops z.
-			Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector2 pos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -Camera.main.transform.position.z));
 			firstSegment.GetComponent<Rigidbody2D>().MovePosition(pos);
 		}
 	}

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Sounds by clip name, loaded from Resources. Play keeps one source a clip name, so Stop and
-/// IsPlaying find it; MultPlay plays overlapping one-shots.
+/// IsPlaying find it, and leaves a loop that is already playing as it is; MultPlay plays
+/// overlapping one-shots.
 /// </summary>
 public class MgrAudio : MonoBehaviour
 {
@@ -18,6 +19,11 @@ public class MgrAudio : MonoBehaviour
             source = gameObject.AddComponent<AudioSource>();
             source.clip = Resources.Load<AudioClip>(name);
             m_Sources.Add(name, source);
+        }
+        // A loop that is already playing goes on; asking for it again does not start it over.
+        if (loop && source.loop && source.isPlaying)
+        {
+            return source;
         }
         source.loop = loop;
         source.volume = volume;

@@ -603,9 +603,10 @@ public class PropTests : TestBase
         Assert.True(boat.transform.position.x > x);
         Assert.True(boat.waterPS.isPlaying);
 
+        // The boat asks for its loop every second while seen; it plays once, not once a second.
         Host.Show(boat.vr);
-        Engine.Step();
-        Assert.Contains("[sound] loop underwater_small_boat", Engine.Log);
+        Engine.Run(3);
+        Assert.Single(Engine.Log, "[sound] loop underwater_small_boat");
         Host.Hide(boat.vr);
         Assert.Contains("[sound] stop underwater_small_boat", Engine.Log);
     }
@@ -633,11 +634,16 @@ public class PropTests : TestBase
         Assert.True(sway.GetComponent<Rigidbody2D>().isKinematic);
         Assert.True(sway.position.x > 10.5f);
 
+        // The anchor follows the finger: it lies on the z = 0 plane right under it, wherever the
+        // camera has moved to.
         var drag = Find<DragRopeWithMouse>().transform.GetChild(0);
-        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(3, 2, 0));
+        var finger = new Vector2(300, 200);
+        Host.Touch(finger);
         Engine.Step();
-        // The camera keeps pace with the chase: the anchor is under the pointer as it sees it now.
-        Assert.Equal((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), (Vector2)drag.position);
-        Input.mousePosition = Vector3.zero;
+        Assert.Equal(0, drag.position.z, 3);
+        var seen = Camera.main.WorldToScreenPoint(drag.position);
+        Assert.Equal(finger.x, seen.x, 2);
+        Assert.Equal(finger.y, seen.y, 2);
+        Host.Lift(finger);
     }
 }

@@ -41,7 +41,6 @@ public class PurchaseTests : TestBase, IDisposable
     [Fact]
     public void AppleGetAndRestoreAnswerUnpaid()
     {
-        UnlockView.ProductID = "full";
         var view = Open(ExportType.ApplePay);
         Assert.True(view._Restores[0].activeSelf);
         Assert.False(view._Laters[0].activeSelf);
@@ -49,7 +48,7 @@ public class PurchaseTests : TestBase, IDisposable
         Host.Tap(view._Get);
         Assert.Null(Object.FindObjectOfType<NumLockView>());
         Assert.Contains("[analytics] Pay_Start", Engine.Log);
-        Assert.Contains("[store] apple purchase full: failed, not paid", Engine.Log);
+        Assert.Contains("[store] apple purchase com.example.game.full: failed, not paid", Engine.Log);
 
         Host.Tap(view._Restore);
         Assert.Contains("[store] apple restore: nothing to restore", Engine.Log);
@@ -60,24 +59,22 @@ public class PurchaseTests : TestBase, IDisposable
     [Fact]
     public void AppleKidLockPutsGetBehindTheGate()
     {
-        UnlockView.ProductID = "full";
         var view = Open(ExportType.ApplePay);
         view._UseKidLock = true;
         Host.Tap(view._Get);
         Assert.DoesNotContain("[analytics] Pay_Start", Engine.Log);
         Answer(true);
-        Assert.Contains("[store] apple purchase full: failed, not paid", Engine.Log);
+        Assert.Contains("[store] apple purchase com.example.game.full: failed, not paid", Engine.Log);
     }
 
     [Fact]
     public void GoogleGetGoesThroughTheGateAndRestoreFindsNothing()
     {
-        UnlockView.GooglePlayID = "full";
         var view = Open(ExportType.GoogleFree);
         Host.Tap(view._Get);
         Assert.DoesNotContain("[analytics] Pay_Start", Engine.Log);
         Answer(true);
-        Assert.Contains("[store] google purchase full: failed, not paid", Engine.Log);
+        Assert.Contains("[store] google purchase com.example.game.full: failed, not paid", Engine.Log);
 
         // The overlay is a busy flag with no timeout: the failed answer must clear it.
         Host.Tap(view._Restore);
@@ -133,12 +130,12 @@ public class PurchaseTests : TestBase, IDisposable
         App.MgrLevel.Load("select");
         Engine.Run(0.1f);
         var select = Object.FindObjectOfType<SelectManage>();
-        UnlockView.GooglePlayID = GoogleIAB.paidProduct = "full";
+        GoogleIAB.paidProduct = "com.example.game.full";
         var view = Open(ExportType.GoogleFree);
         Host.Tap(view._Get);
         Answer(true);
 
-        Assert.Contains("[store] google purchase full: paid", Engine.Log);
+        Assert.Contains("[store] google purchase com.example.game.full: paid", Engine.Log);
         Assert.False(view);
         Assert.True(FingerGestures.Instance.enabled);
         Assert.All(select.m_Locks, l => Assert.False(l.activeSelf));

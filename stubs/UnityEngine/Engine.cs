@@ -130,6 +130,7 @@ namespace UnityEngine
             Application.systemLanguage = SystemLanguage.English;
             Screen.width = 1920;
             Screen.height = 1080;
+            Input.mousePosition = Vector3.zero;
             Log.Clear();
         }
 
