@@ -99,11 +99,11 @@ public class Camera2DFollow : MonoBehaviour
 			}
 			if(trackingTarget.position.x > nowCameraPos.x+targetLimit.x)
 			{
-				transform.position = new Vector3(trackingTarget.position.x-targetLimit.x, nowCameraPos.y, nowCameraPos.z);
+				transform.position = new Vector3(trackingTarget.position.x-targetLimit.x, transform.position.y, nowCameraPos.z);
 			}
 			if(trackingTarget.position.x < nowCameraPos.x-targetLimit.x)
 			{
-				transform.position = new Vector3(trackingTarget.position.x+targetLimit.x, nowCameraPos.y, nowCameraPos.z);
+				transform.position = new Vector3(trackingTarget.position.x+targetLimit.x, transform.position.y, nowCameraPos.z);
 			}
 		}
 		else
@@ -161,7 +161,7 @@ public class Camera2DFollow : MonoBehaviour
 			else
 			{
 				// The random offset lies within a sphere of radius shakeAmount and also moves z.
-				transform.position = targetPosition + Random.insideUnitSphere * shakeAmount;
+				transform.position += Random.insideUnitSphere * shakeAmount;
 			}
 
 			shakeDuration -= Time.fixedDeltaTime;

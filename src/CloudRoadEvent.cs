@@ -1,7 +1,7 @@
 /*
  * Moves two cloud layers apart while the police car is inside this trigger, and back when it
  * leaves. On entry the front cloud (this object) sinks 0.6 and the back layer rises 0.2 over 1.5
- * s. On exit they head to the opposite offsets.
+ * s. On exit they return to their resting positions.
  */
 using UnityEngine;
 
@@ -36,10 +36,8 @@ public class CloudRoadEvent : MonoBehaviour {
         Collider2DEvent.Get(gameObject).Event_TriggerExit2D += delegate(GameObject go, Collider2D other) {
             if (other.tag == "Police")
             {
-                // The exit target is 0.6 above the stored start, not the start itself, so after
-                // the car leaves the front cloud rests higher than it began.
-                MyTween.PositionPlay(gameObject, 1.5f, frontCloudPos + new Vector2(0f, 0.6f), UITweener.Method.EaseInOut, UITweener.Style.Once, 0f);
-                MyTween.PositionPlay(cloudBack.gameObject, 1.5f, backCloudPos - new Vector2(0f, 0.2f), UITweener.Method.EaseInOut, UITweener.Style.Once, 0f);
+                MyTween.PositionPlay(gameObject, 1.5f, frontCloudPos, UITweener.Method.EaseInOut, UITweener.Style.Once, 0f);
+                MyTween.PositionPlay(cloudBack.gameObject, 1.5f, backCloudPos, UITweener.Method.EaseInOut, UITweener.Style.Once, 0f);
             }          
         };
 	}

@@ -103,6 +103,7 @@ public class Cuttlefish : MonoBehaviour {
 
         //再次循环
         yield return new WaitForSeconds(3f);
+        isFree = true;
         StartCoroutine(FishMove());
         gameObject.GetComponent<Collider2D>().enabled = true;
         // The angle is reset to -1 degree, not 0.

@@ -136,6 +136,7 @@ public class DinosaurPolice : MonoBehaviour {
 
         CancelInvoke("DinosaurWaitOther");
         CancelInvoke("DinosaurDriveOther");
+        CancelInvoke("KeepDinosaurAction");
 
         App.MgrAudio.Play("m_en_"+Random.Range(1, 6), false, 1f, 1f);
         _SA.state.SetAnimation(0, "zhuang", false);

@@ -151,9 +151,10 @@ public class PropTests : TestBase
         follow.minRange = new Vector2(-5, -5);
         follow.maxRange = new Vector2(20, 2);
         Engine.Step();
-        Assert.Equal(new Vector3(20, 2, -10), camera.position);
-        follow.borderLimit = false;
+        var clamped = new Vector3(20, 2, -10);
+        Assert.Equal(clamped, camera.position);
 
+        // The shake is added to the clamped position, not to the target.
         var shake = GameObject.Find("ShakeTrigger");
         Assert.True(Enter(shake));
         Assert.False(shake.activeSelf);
@@ -161,12 +162,20 @@ public class PropTests : TestBase
         Assert.False(follow.isShake);
         Engine.Run(0.2f);
         Assert.True(follow.isShake);
-        Assert.NotEqual(target, camera.position);
-        Assert.True((camera.position - target).magnitude <= 0.5f);
+        Assert.NotEqual(clamped, camera.position);
+        Assert.True((camera.position - clamped).magnitude <= 0.5f);
         Engine.Run(2);
         Assert.False(follow.isShake);
         Assert.Equal(2f, follow.shakeDuration);
-        Assert.Equal(target, camera.position);
+        Assert.Equal(clamped, camera.position);
+
+        // Smooth mode snaps both axes when the target leaves both limits in one step.
+        follow.borderLimit = false;
+        follow.isSmooth = true;
+        Police.transform.position = new Vector3(60, 30, 0);
+        Engine.Step();
+        Assert.Equal(50, camera.position.x, 3);
+        Assert.Equal(25, camera.position.y, 3);
     }
 
     [Fact]
@@ -496,8 +505,8 @@ public class PropTests : TestBase
         Assert.Equal(0.7f, back.localPosition.y, 3);
         Exit(front);
         Engine.Run(1.6f);
-        Assert.Equal(1.6f, front.transform.localPosition.y, 3);
-        Assert.Equal(0.3f, back.localPosition.y, 3);
+        Assert.Equal(1, front.transform.localPosition.y, 3);
+        Assert.Equal(0.5f, back.localPosition.y, 3);
     }
 
     // ---- level 5 ----
@@ -583,6 +592,12 @@ public class PropTests : TestBase
         Engine.Run(4.1f);
         Assert.False(fish.inkPS.isPlaying);
         Assert.True(fish.GetComponent<Collider2D>().enabled);
+
+        // It swims home and goes on wandering.
+        Engine.Run(35);
+        var home = fish.transform.localPosition;
+        Engine.Run(10);
+        Assert.NotEqual(home, fish.transform.localPosition);
     }
 
     [Fact]
