@@ -98,13 +98,10 @@ public class PoliceCar : MonoBehaviour
     }
     private void CarStateBrake() //刹车状态
     {
-        // The drag stays until a new touch changes the state.
+        // Reuses the coasting setup and then raises its drag, which stays until a new touch
+        // changes the state.
+        CarStateInertia();
         wheelBody.drag = 10;
-        DinosaurPolice._instance.DinosaurWait();
-        App.MgrAudio.Play("player_car_engine_power_down");
-        App.MgrAudio.Stop("player_car_engine_power_up");
-        CancelInvoke("EngineAudioHighPlay");
-        Invoke("EngineAudioLowPlay", 1);
     }
     private void Start()
     {
