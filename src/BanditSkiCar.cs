@@ -166,7 +166,7 @@ public class BanditSkiCar : MonoBehaviour {
 
 		for(int k = 0; k < gems.Length; k++)
 		{
-			GameObject go = Instantiate(gems[k], gemBag.position, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(gems[k], gemBag.position, Quaternion.identity);
 			go.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(100,500), Random.Range(100,600)));
 			// Integer Random.Range excludes the upper bound, giving torque from -20 to 30 in steps
 			// of 10.

@@ -40,7 +40,7 @@ public class Coin : MonoBehaviour {
         App.MgrAudio.MultPlay("get_award", 1f, 1f);
         //删除
         gameObject.SetActive(false);
-        GameObject coinEffect = Instantiate(effect, carPackage.transform.position, Quaternion.identity) as GameObject;
+        GameObject coinEffect = Instantiate(effect, carPackage.transform.position, Quaternion.identity);
         coinEffect.transform.SetParent(carPackage);
 
         yield return new WaitForSeconds(3f);

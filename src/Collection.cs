@@ -46,7 +46,7 @@ public class Collection : MonoBehaviour {
         App.MgrAudio.MultPlay("get_award", 1f, 1f);
         //删除
         childObject.SetActive(false);
-        GameObject coinEffect = Instantiate(effect, carPackage.transform.position, Quaternion.identity) as GameObject;
+        GameObject coinEffect = Instantiate(effect, carPackage.transform.position, Quaternion.identity);
         coinEffect.transform.SetParent(carPackage);
         Destroy(coinEffect, 1f);
         Destroy(gameObject, 1f);

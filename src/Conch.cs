@@ -69,7 +69,7 @@ public class Conch : MonoBehaviour {
     //复制对象，主要用于存在珍珠
     void ClonePearl()
     {
-        GameObject childPearl = Instantiate(pearl, clonePoint.position, Quaternion.identity) as GameObject;
+        GameObject childPearl = Instantiate(pearl, clonePoint.position, Quaternion.identity);
         // The pearl is parented to clonePoint, which is what the childCount check counts.
         childPearl.transform.SetParent(clonePoint);
 

@@ -54,7 +54,7 @@ public class Flotsam : MonoBehaviour
         childObject.GetComponent<SpriteRenderer>().sortingOrder = 100;
         yield return new WaitForSeconds(0.5f);
         App.MgrAudio.MultPlay("get_award", 1f, 1.0f);
-        GameObject saveEffect = Instantiate(effect, carPackage.transform.position,Quaternion.identity) as GameObject;
+        GameObject saveEffect = Instantiate(effect, carPackage.transform.position,Quaternion.identity);
         saveEffect.transform.SetParent(carPackage);
         yield return new WaitForSeconds(3f);
         Destroy(saveEffect);

@@ -18,7 +18,7 @@ public class SnowBallFall : MonoBehaviour {
 
                 App.MgrTool.YieldMethod(delay, () =>
                 {
-                    snowBall = Instantiate(cloneBall, transform.position, Quaternion.identity, transform) as GameObject;
+                    snowBall = Instantiate(cloneBall, transform.position, Quaternion.identity, transform);
                     // Push of 4000–8000 in steps of 1000, since the integer upper bound is
                     // excluded.
                     snowBall.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(4, 9) * 1000, 0f));
