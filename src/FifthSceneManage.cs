@@ -32,8 +32,8 @@ public class FifthSceneManage : MonoBehaviour
     {
         // The z offset puts the point on the z = 0 plane at the bottom-left screen corner. The
         // limit collider sits 4 units left of the visible left edge.
-        Vector3 getCorner_1 = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -Camera.main.transform.position.z));
-        limitCollider.transform.position = new Vector2(getCorner_1.x - 4, limitCollider.transform.position.y);
+        Vector3 bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -Camera.main.transform.position.z));
+        limitCollider.transform.position = new Vector2(bottomLeft.x - 4, limitCollider.transform.position.y);
     }
     private void Start()
     {

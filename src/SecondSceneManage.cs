@@ -37,8 +37,8 @@ public class SecondSceneManage : MonoBehaviour {
 		// With z set to minus the camera's z, this gives the world point at the screen's
 		// bottom-left corner. The limit collider goes 4 units left of the visible left edge,
 		// measured in Awake before the camera tween moves anything.
-		Vector3 vector = Camera.main.ScreenToWorldPoint(new Vector3(0f, 0f, -Camera.main.transform.position.z));
-		limitCollider.transform.position = new Vector2(vector.x - 4f, limitCollider.transform.position.y);
+		Vector3 bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0f, 0f, -Camera.main.transform.position.z));
+		limitCollider.transform.position = new Vector2(bottomLeft.x - 4f, limitCollider.transform.position.y);
 	}
 
 	// Use this for initialization

@@ -31,8 +31,8 @@ public class ThirdSceneManage : MonoBehaviour
     {
         // Using the negated camera z maps screen (0,0) onto the z=0 plane, the bottom-left world
         // corner. The limit collider sits 4 units left of it.
-        Vector3 cameraPosition = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -Camera.main.transform.position.z));   
-        limitCollider.transform.position = new Vector2(cameraPosition.x - 4, limitCollider.transform.position.y);
+        Vector3 bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -Camera.main.transform.position.z));   
+        limitCollider.transform.position = new Vector2(bottomLeft.x - 4, limitCollider.transform.position.y);
     }
 
     void Start()
