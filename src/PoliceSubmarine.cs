@@ -222,9 +222,8 @@ public class PoliceSubmarine : MonoBehaviour
     /// </summary>
     private IEnumerator TelescopeAnim()
     {
-        float num = Random.Range(0.5f, 1.5f);
-        float time = num;
-        MyTween.PositionPlay(telescope, time, new Vector2(-2.06f, num), UITweener.Method.EaseInOut, UITweener.Style.Once, 0);
+        float time = Random.Range(0.5f, 1.5f);
+        MyTween.PositionPlay(telescope, time, new Vector2(-2.06f, time), UITweener.Method.EaseInOut, UITweener.Style.Once, 0);
         yield return new WaitForSeconds(time + Random.Range(1f, 4f));
         StartCoroutine(TelescopeAnim());
     }
@@ -279,8 +278,7 @@ public class PoliceSubmarine : MonoBehaviour
         direction = fingerWorldPos - transform.position;
         direction.Normalize();
         _Radian = Mathf.Atan2(direction.y, direction.x);
-        // 57.29578 is the number of degrees per radian.
-        _Angle = _Radian * 57.29578f;
+        _Angle = _Radian * Mathf.Rad2Deg;
         // With the finger within 5° of straight up or down, the sub slowly levels out and the
         // velocity is not rewritten.
         if ((_Angle >= 85f && _Angle <= 95f) || (_Angle >= -95 && _Angle <= -85))
@@ -359,7 +357,7 @@ public class PoliceSubmarine : MonoBehaviour
         direction = mypoint - transform.position;
         direction.Normalize();
         _Radian = Mathf.Atan2(direction.y, direction.x);
-        _Angle = _Radian * 57.29578f;
+        _Angle = _Radian * Mathf.Rad2Deg;
         tempAngle = _Angle;
         if (tempAngle > 25f)
         {
