@@ -46,17 +46,17 @@ public class DinosaurPolice : MonoBehaviour {
     void DinosaurWaitOther()
     {
         // 0 to 3. Cases 2 and 3 both play huxizhayan, so it gets half the picks.
-        int num = Random.Range(0, 4);
+        int index = Random.Range(0, 4);
 
-        if (num == 0)
+        if (index == 0)
         {
             _SA.state.SetAnimation(0, "changshijiandaiji2", false);
         }
-        else if (num == 1)
+        else if (index == 1)
         {
             _SA.state.SetAnimation(0, "changshijiandengdai", false);
         }
-        else if (num == 2)
+        else if (index == 2)
         {
             _SA.state.SetAnimation(0, "huxizhayan", false);
         }

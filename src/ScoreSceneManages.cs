@@ -58,11 +58,11 @@ public class ScoreSceneManages : MonoBehaviour {
         App.MgrLevel.Load("select", 0f, LoadType.LoadingCacheStreamFadeAsync);
     }
 
-    IEnumerator BadgeShow(int num) {
+    IEnumerator BadgeShow(int index) {
         App.MgrAudio.MultPlay("star");
-        badge[num].SetActive(true);
+        badge[index].SetActive(true);
         yield return new WaitForSeconds(0.65f);
-        MyTween.PositionPlay(badge[num], 0.6f, Vector2.zero, UITweener.Method.EaseInOut, UITweener.Style.Once, 0);
-        MyTween.ScalePlay(badge[num], 0.6f, new Vector2(0.235f, 0.235f), UITweener.Method.EaseInOut, UITweener.Style.Once, 0);
+        MyTween.PositionPlay(badge[index], 0.6f, Vector2.zero, UITweener.Method.EaseInOut, UITweener.Style.Once, 0);
+        MyTween.ScalePlay(badge[index], 0.6f, new Vector2(0.235f, 0.235f), UITweener.Method.EaseInOut, UITweener.Style.Once, 0);
     }
 }

@@ -79,7 +79,7 @@ public class SelectManage : MonoBehaviour {
     /// Turns off every button's collider so a second press cannot start another load. Each button
     /// needs a Collider2D. The chosen car slides 25 units.
     /// </summary>
-    void AfterOnPress(int num)
+    void AfterOnPress(int index)
     {
         App.MgrAudio.Play("police_alarm", false, 1f, 1f);
         //禁止选择其他汽车
@@ -87,8 +87,8 @@ public class SelectManage : MonoBehaviour {
         {
             m_Buttons[i].GetComponent<Collider2D>().enabled = false;
         }
-        App.MgrTool.TweenPress(m_Buttons[num], 0.2f, 1.2f);
-        MyTween.PositionPlay(m_Cars[num].gameObject, 1f, new Vector3(25f, 0f, 0f), UITweener.Method.EaseInOut, UITweener.Style.Once, 0f);
+        App.MgrTool.TweenPress(m_Buttons[index], 0.2f, 1.2f);
+        MyTween.PositionPlay(m_Cars[index].gameObject, 1f, new Vector3(25f, 0f, 0f), UITweener.Method.EaseInOut, UITweener.Style.Once, 0f);
     }
 
 	//锁车接口

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class SmallBoat : MonoBehaviour {
 
-	int num = 0;
+	int runCount = 0;
 	Vector2 nowPos;
 	Vector2 targetPos;
 
@@ -32,8 +32,8 @@ public class SmallBoat : MonoBehaviour {
 	/// </summary>
 	IEnumerator BoatMove()
 	{
-		num ++;
-		if(num % 2 == 1)
+		runCount ++;
+		if(runCount % 2 == 1)
 		{
 			boatTween.from = nowPos;
 			boatTween.to = targetPos;
@@ -63,7 +63,7 @@ public class SmallBoat : MonoBehaviour {
 		waterPS.Stop ();
 		yield return new WaitForSeconds (1f);
 		boatTween.enabled = false;
-		// A fresh coroutine starts each cycle. num keeps counting up and only its parity matters.
+		// A fresh coroutine starts each cycle. runCount keeps counting up and only its parity matters.
 		StartCoroutine (BoatMove ());
 	}
 
