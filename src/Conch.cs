@@ -11,7 +11,7 @@ public class Conch : MonoBehaviour {
     public SkeletonAnimation _sa;
     public GameObject pearl;//珍珠
     public Transform clonePoint;
-    private Pearl _pear;//珍珠
+    private Pearl _pearl;//珍珠
 
 	
 	void Start () {
@@ -32,7 +32,7 @@ public class Conch : MonoBehaviour {
                 if (clonePoint.childCount <= 0)
                 {
                     // Cleared first, so if no pearl is spawned the show step below is skipped.
-                    _pear = null;
+                    _pearl = null;
                     // The int overload excludes its maximum, giving -1, 0 or 1. Two of the three
                     // pass the check, so a new pearl comes about two times in three.
                     int pearlProbability = Random.Range(-1, 2);//珍珠的概率
@@ -42,9 +42,9 @@ public class Conch : MonoBehaviour {
                     }
                 }
 
-                if (_pear != null)
+                if (_pearl != null)
                 {
-                    _pear.PearlShow();
+                    _pearl.PearlShow();
                 }
             }
         };
@@ -57,9 +57,9 @@ public class Conch : MonoBehaviour {
                 App.MgrAudio.MultPlay("shell_close", 1f, 1f);
 
                 //珍珠消失
-                if (_pear != null)
+                if (_pearl != null)
                 {
-                    _pear.PearlDisapear();
+                    _pearl.PearlDisapear();
                 }
             }
         };
@@ -76,8 +76,8 @@ public class Conch : MonoBehaviour {
         //珍珠的动态效果
         MyTween.ScalePlay(childPearl, 1f, new Vector2(1.1f, 1.1f), UITweener.Method.EaseInOut, UITweener.Style.PingPong, 0f);
 
-        // _pear always refers to the most recently spawned pearl.
-        _pear = childPearl.GetComponent<Pearl>();
+        // _pearl always refers to the most recently spawned pearl.
+        _pearl = childPearl.GetComponent<Pearl>();
 
     }
 }

@@ -1,6 +1,6 @@
 /*
  * A squid that wanders at 1.3 units a second to random points inside a box of ±moveLimit around
- * its start. When the police car touches it, it sprays ink, angers the dinosaur and, in TunAway,
+ * its start. When the police car touches it, it sprays ink, angers the dinosaur and, in RunAway,
  * swims off right and down while rotating. About 6 s later it calls FishMove again and re-enables
  * its collider. A looping swim sound plays while the vr object is visible and stops when it is
  * not.
@@ -46,7 +46,7 @@ public class Cuttlefish : MonoBehaviour {
                 // FishMove checks this flag before chaining its next move, so chaining stops once
                 // the squid has been touched.
                 isFree = false;
-                StartCoroutine(TunAway());
+                StartCoroutine(RunAway());
             }
         };
 
@@ -83,7 +83,7 @@ public class Cuttlefish : MonoBehaviour {
         Gizmos.DrawWireCube(transform.position, moveLimit * 2);
     }
 
-    IEnumerator TunAway()
+    IEnumerator RunAway()
     {
         runPos = transform.localPosition;
 
