@@ -80,9 +80,9 @@ public class AdView : MonoBehaviour
         // nothing is shown.
         if (list.Count == 1)
         {
-            foreach (var adlist in list)
+            foreach (var appID in list)
             {
-                if (adlist == App.MgrConfig._AppID)
+                if (appID == App.MgrConfig._AppID)
                 {
                     continue;
                 }
@@ -91,7 +91,7 @@ public class AdView : MonoBehaviour
                 _MoveView.GetComponent<UIScrollView>().enabled = false;
                 foreach (var adMessage in Message.ADItemMessages)
                 {
-                    if (adlist == adMessage.AppID)
+                    if (appID == adMessage.AppID)
                     {
                         var go = NGUITools.AddChild(_MoveView, _AdItem);
                         go.GetComponent<AdItem>().Init(adMessage);
@@ -115,9 +115,9 @@ public class AdView : MonoBehaviour
 
         tempStart -= 20;
 
-        foreach (var adlist in list)
+        foreach (var appID in list)
         {
-            if (adlist == App.MgrConfig._AppID)
+            if (appID == App.MgrConfig._AppID)
             {
                 continue;
             }
@@ -125,7 +125,7 @@ public class AdView : MonoBehaviour
             // Every message with a matching AppID adds an item, so a duplicate ID shows twice.
             foreach (var adMessage in Message.ADItemMessages)
             {
-                if (adlist == adMessage.AppID)
+                if (appID == adMessage.AppID)
                 {
                     var go = NGUITools.AddChild(_MoveView, _AdItem);
                     go.GetComponent<AdItem>().Init(adMessage);
