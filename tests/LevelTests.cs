@@ -1,4 +1,4 @@
-// Jobs 3 to 8: the five levels, their trial lock and the score screen; then the rules they rest on:
+// The five levels, their trial lock and the score screen; then the rules they rest on:
 // steering, catching, ramming and the bandit's engine sound.
 using System;
 using System.Linq;

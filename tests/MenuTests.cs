@@ -1,4 +1,4 @@
-// Jobs 1, 2 and 9: the title, the vehicle select and the Home button.
+// The title, the vehicle select and the Home button.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 16 and 17: taps on collectibles and the props that react to the police car, each in the
+// Taps on collectibles and the props that react to the police car, each in the
 // level scene that holds it, then the branches they rest on.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 10, 11 and 12: the purchase screen for each store, the adult gate and the unlock check. The
+// The purchase screen for each store, the adult gate and the unlock check. The
 // store stand-ins answer unpaid; only the paid tests here make them answer paid.
 using System;
 using System.Linq;
@@ -36,7 +36,7 @@ public class PurchaseTests : TestBase, IDisposable
         Engine.Run(0.7f);
     }
 
-    // ---- job 10: each store ----
+    // ---- each store ----
 
     [Fact]
     public void AppleGetAndRestoreAnswerUnpaid()
@@ -167,7 +167,7 @@ public class PurchaseTests : TestBase, IDisposable
         Assert.Single(Engine.Log, "[scene] load title");
     }
 
-    // ---- job 11: the adult gate ----
+    // ---- the adult gate ----
 
     [Theory]
     [InlineData(true, 1)]
@@ -206,7 +206,7 @@ public class PurchaseTests : TestBase, IDisposable
         }
     }
 
-    // ---- job 12: the unlock check ----
+    // ---- the unlock check ----
 
     [Fact]
     public void PlayViewOpensThePurchaseScreenWhenNotBought()

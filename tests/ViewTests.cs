@@ -1,4 +1,4 @@
-// Jobs 13, 14 and 15: the no-network notice, the confirm dialog and the promoted-apps list.
+// The no-network notice, the confirm dialog and the promoted-apps list.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -6,7 +6,7 @@ using Xunit;
 
 public class ViewTests : TestBase
 {
-    // ---- job 13: the no-network notice ----
+    // ---- the no-network notice ----
 
     [Theory]
     [InlineData(UnlockView.CloseMode.ReturnTitle)]
@@ -23,7 +23,7 @@ public class ViewTests : TestBase
         Assert.False(view);
     }
 
-    // ---- job 14: the confirm dialog ----
+    // ---- the confirm dialog ----
 
     [Theory]
     [InlineData(false)]
@@ -40,7 +40,7 @@ public class ViewTests : TestBase
         Assert.Equal(confirm, Engine.Log.Contains("[scene] load title"));
     }
 
-    // ---- job 15: the promoted apps ----
+    // ---- the promoted apps ----
 
     /// <summary>
     /// Opens the list; app n has pictures n x 100 high in English and n x 10 in Chinese. This app
